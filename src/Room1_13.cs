@@ -14,13 +14,10 @@ public class Room1_13 : BaseRoom
 
     public static Room1_13 ins;
     public bool canInput;
-    /// <summary>
-    /// Open leaves canInput unchanged, so the arrows only respond once canInput has been set to
-    /// true.
-    /// </summary>
     public override void Open()
     {
         ins = this;
+        canInput = true;
         scrollbar.value = 0;
         leftBtn.gameObject.SetActive(false);
         rightBtn.gameObject.SetActive(true);

@@ -124,8 +124,6 @@ public class Room1_7 : BaseRoom
 
     public bool UseRedPakcage_DJDL()
     {
-        // UsingPackage is cleared in Open and never set in this class, so as shown this check does
-        // not block anything.
         if (UsingPackage != null)
         {
             //不能同时检查2个红包
@@ -138,6 +136,7 @@ public class Room1_7 : BaseRoom
         }
 
 
+        UsingPackage = btnPakcage_DJDL;
         StartCoroutine("HaveNotMoney");
         return true;
     }
@@ -164,6 +163,7 @@ public class Room1_7 : BaseRoom
             return false;
         }
 
+        UsingPackage = btnPakcage_WSRY;
         StartCoroutine("HaveNotMoney");
         return true;
     }
@@ -194,6 +194,7 @@ public class Room1_7 : BaseRoom
         }
 
 
+        UsingPackage = btnPakcage_GXFC;
         StartCoroutine("HaveMoney");
         return true;
     }
