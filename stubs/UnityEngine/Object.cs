@@ -38,7 +38,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return (T)(Object)((GameObject)(Object)original).Clone(parent);
+            return (T)(Object)(original as GameObject).Clone(parent);
         }
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
