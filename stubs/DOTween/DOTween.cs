@@ -331,17 +331,17 @@ namespace DG.Tweening
         public static Tweener DOPath(this Transform t, Vector3[] path, float duration, PathType pathType, PathMode pathMode, int resolution)
         {
             var points = new List<Vector3>();
+            float length = 0;
             return new Tweener(t, duration, () =>
             {
                 points.Add(t.position);
                 points.AddRange(path);
-            }, p =>
-            {
-                float length = 0;
                 for (int i = 1; i < points.Count; i++)
                 {
                     length += Vector3.Distance(points[i - 1], points[i]);
                 }
+            }, p =>
+            {
                 float along = Math.Clamp(p, 0, 1) * length;
                 for (int i = 1; i < points.Count; i++)
                 {
