@@ -53,14 +53,15 @@ public class Room1_10 : BaseRoom
     {
         base.Open();
         ins = this;
-        // Tweens, the oil coroutine and the pending sign-hit timer are cleared before resetting
-        // positions, so a reopened scene gets no callbacks from the previous run.
+        // Tweens, the oil coroutine and the pending sign-hit and umbrella timers are cleared before
+        // resetting positions, so a reopened scene gets no callbacks from the previous run.
         ball.DOKill();
         StopCoroutine("TouchOil");
         TimerManager.Destroy("WaitzhaoPaiHit");
+        TimerManager.Destroy("delayYJSWin");
         carMove.DOKill();
         zhaoPai.DOKill();
-        ball.DOKill();
+        child.DOKill();
         carMove.transform.position = startCarmove.position;
         carMove.transform.localScale = startCarmove.localScale;
 
@@ -157,8 +158,7 @@ public class Room1_10 : BaseRoom
         // sure only the first run shows the fail panel.
         if(!isFail)
         {
-            // A pending umbrella win is cancelled here, so a fail that lands inside its 1 second
-            // delay takes precedence.
+            // A pending umbrella win, if any, is cancelled here.
             TimerManager.Destroy("delayYJSWin");
             if(unseFootBall)
             {
@@ -209,8 +209,8 @@ public class Room1_10 : BaseRoom
         TipPanel.ins.Show(spritebtnYJS, () => { DragItemRoot.ins.AddItem(dragItembtnYJS); });
     }
     /// <summary>
-    /// Stopping the car keeps TouchOil from starting from the car's path, and the win follows 1
-    /// second later unless a fail cancels the timer.
+    /// Stopping the car keeps TouchOil from starting from the car's path, and closing the sign path
+    /// keeps it from starting there, so the win follows 1 second later.
     /// </summary>
     public bool UseYJS()
     {
@@ -218,6 +218,7 @@ public class Room1_10 : BaseRoom
         {
             return false;
         }
+        CanclickZhaopai = false;
         carMove.DOKill();
         YJSsit.gameObject.SetActive(true);
         TimerManager.AddDelayTimer(

@@ -73,6 +73,7 @@ public class Room1_11 : BaseRoom
         base.Open();
         crab.DOKill();
         sea.DOKill();
+        wind.DOKill();
         ins = this;
         sea.position = seaStart.position;
         // Loops of -1 repeat forever; the Yoyo sea goes back and forth, while the crab jumps back

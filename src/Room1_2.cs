@@ -57,8 +57,11 @@ public class Room1_2 : BaseRoom
         m_Animator.Play("default");
         base.Open();
         ins = this;
+        this.door.interactable = true;
         this.blackEraser.interactable = true;
         this.bell.interactable = true;
+        TimerManager.Destroy("Room1_2fail");
+        TimerManager.Destroy("Room1_2success");
         this.BigRabbitOri.SetActive(true);
 
         boxopen.SetActive(false);

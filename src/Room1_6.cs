@@ -99,6 +99,11 @@ public class Room1_6 : BaseRoom
 
         banna2.gameObject.SetActive(false);
         banna3.gameObject.SetActive(false);
+        SetIndex(Teng, -1);
+        for (int i = 0; i < DefaultTeng.Length; i++)
+        {
+            DefaultTeng[i].SetActive(true);
+        }
 
         // Caches world positions once per open because DOPath takes points, not transforms; moving
         // a jumpPath marker later has no effect until the next Open.
@@ -315,9 +320,7 @@ public class Room1_6 : BaseRoom
         birdRoot.GetComponent<Button>().interactable = false;
         SetIndex(birds, 1);
 
-        // birdEnd's world position is used as a local target, so the result depends on birdRoot's
-        // parent transform.
-        birdRoot.DOLocalMove(birdEnd.position, 1).OnComplete(() =>
+        birdRoot.DOMove(birdEnd.position, 1).OnComplete(() =>
         {
             birdRoot.gameObject.SetActive(false);
         });

@@ -108,6 +108,10 @@ public class Room1_7 : BaseRoom
 
         doorOpen.gameObject.SetActive(true);
         doorClose.gameObject.SetActive(false);
+        if (Doorsequence != null)
+        {
+            Doorsequence.Kill();
+        }
 
         // The packets become usable only after the 1 s delay in ShowOthers activates other[1].
         StartCoroutine("ShowOthers");

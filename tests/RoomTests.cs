@@ -34,9 +34,10 @@ public class RoomTests
     [Fact]
     public void Room1_2TheBellFailsAndTheRabbitIsRefusedMeanwhile()
     {
-        var lines = Play("Room1_2", "click GetBigRabbit", "close", "click OnClickBell", "drag BigRabbit target", "click ShowFail", "wait 1.5");
+        var lines = Play("Room1_2", "click GetBigRabbit", "close", "click OnClickBell", "drag BigRabbit target", "click ShowFail", "wait 1.5", "click Open");
         InOrder(lines, "sound Sound/2_bell", "animator Fail2", "1.00 FailPanel shown");
         Assert.DoesNotContain(lines, l => l.EndsWith("destroyed") || l.EndsWith("Success"));
+        Assert.True(Room1_2.ins.door.interactable);
     }
 
     [Fact]
@@ -78,6 +79,8 @@ public class RoomTests
         InOrder(Play("Room1_6", "click WearRoap", "click ClickRoap", "click PlayerJump", "wait 3"),
             "roaps[4] shown", "roaps[5] shown", "roaps[6] shown", "2.40 FailPanel shown");
         Assert.Contains("1.40 FailPanel shown", Play("Room1_6", "click GetSnake", "close", "drag Snake childRoot", "wait 2"));
+        lines = Play("Room1_6", "click ClickBird", "wait 1.1", "click ClickBox", "close", "drag Banna childRoot", "wait 2.1", "click Open");
+        InOrder(lines, "2.60 Teng[2] shown", "3.20 Teng[2] hidden", "3.20 DefaultTeng[2] shown");
     }
 
     [Fact]
@@ -100,7 +103,7 @@ public class RoomTests
     [Fact]
     public void Room1_10TheUmbrellaStopsTheCar()
     {
-        var lines = Play("Room1_10", "click GetYJS", "close", "drag YJS carMove", "wait 10");
+        var lines = Play("Room1_10", "click GetYJS", "close", "drag YJS carMove", "click ClickZhaoPai", "wait 10");
         InOrder(lines, "0.00 YJSsit shown", "1.00 SuccessPanel shown");
         Assert.DoesNotContain(lines, l => l.EndsWith("FailPanel shown"));
     }

@@ -279,8 +279,6 @@ namespace DG.Tweening
             return DOTween.To(t, () => t.position, v => t.position = v, endValue, duration);
         }
 
-        public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration) => t.DOMove(endValue, duration);
-
         public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration)
         {
             return DOTween.To(t, () => t.position.y, y => t.position.y = y, endValue, duration);
