@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// Scene where a car drives in and hits oil unless the player intervenes; the first outcome to fire
-/// blocks the others through CanclickZhaopai, unseFootBall and isFail.
+/// blocks the others through CanclickZhaopai, usedFootBall and isFail.
 /// </summary>
 public class Room1_10 : BaseRoom
 {
@@ -29,7 +29,7 @@ public class Room1_10 : BaseRoom
     public GameObject btnFootball;
     public Sprite spriteFootball;
     public DragItem dragItemFootball;
-    bool unseFootBall;
+    bool usedFootBall;
 
     public GameObject btnYJS;
     public Sprite spritebtnYJS;
@@ -80,7 +80,7 @@ public class Room1_10 : BaseRoom
         StartPlayer();
         StartBall();
 
-        unseFootBall = false;
+        usedFootBall = false;
 
         btnYJS.SetActive(true);
         YJSsit.gameObject.SetActive(false);
@@ -160,7 +160,7 @@ public class Room1_10 : BaseRoom
         {
             // A pending umbrella win, if any, is cancelled here.
             TimerManager.Destroy("delayYJSWin");
-            if(unseFootBall)
+            if(usedFootBall)
             {
                 // The ball only drops if it was moved to the child's hand by UseFootBall.
                 ball.DOLocalMoveY(-400, 0.5f).SetEase(Ease.OutBounce);
@@ -177,7 +177,7 @@ public class Room1_10 : BaseRoom
     /// </summary>
     public bool UseFootBall()
     {
-        if(unseFootBall == true)
+        if(usedFootBall == true)
         {
             return false;
         }
@@ -186,7 +186,7 @@ public class Room1_10 : BaseRoom
         SetIndex(childs, 1);
         btnFootball.SetActive(true);
         btnFootball.transform.position = handBallPoint.position;
-        unseFootBall = true;
+        usedFootBall = true;
         return true;
     }
 
@@ -195,7 +195,7 @@ public class Room1_10 : BaseRoom
     /// </summary>
     public void GetFootball()
     {
-        if(unseFootBall)
+        if(usedFootBall)
         {
             return;
         }
